@@ -49,8 +49,19 @@ public class Host {
                 return "";
             case "wait": Wait(Number(1)); return "";
             case "show": return (w.Length > 1 ? Show(Find(w[1])) : Application.loadedLevelName) + "\n";
+            // The physics that the stand-in does not simulate: readings and the truck's contacts.
+            case "speed":
+                GameObject camion = Find("Camion");
+                camion.GetComponent<Rigidbody>().velocity = camion.transform.forward * Number(1);
+                foreach (WheelCollider wheel in camion.GetComponentsInChildren(typeof(WheelCollider))) wheel.rpm = Number(2);
+                break;
+            case "enter": Engine.Contact(Find("Camion"), Find(w[1]).GetComponent<Collider>(), true); break;
+            case "leave": Engine.Contact(Find("Camion"), Find(w[1]).GetComponent<Collider>(), false); break;
+            case "hit": Engine.Collide(Find("Camion"), Find(w[1]).GetComponent<Collider>()); break;
             default: return "unknown command: " + line + "\n";
         }
+        Engine.Frame();
+        return "";
     }
 
     string Point(Vector2 position, TouchPhase phase) {

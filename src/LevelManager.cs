@@ -85,6 +85,8 @@ public class LevelManager : MonoBehaviour {
     }
 
     public void GameOver(string reason){
+        // A crash ends the level too, so the clock must not time it out afterwards.
+        StopClock();
         resultLabel.text = reason;
         GUIGameControls.SetActive(false);
         GUIResults.SetActive(true);

@@ -16,6 +16,14 @@ public abstract class GameTest {
         }
     }
 
+    // Opens the level from the menu, as a player would, and runs its first frames.
+    protected void Play(int level, string platform = null) {
+        GameManager.levels[level - 1] = "unlocked";
+        host = new Host(platform);
+        host.Do("click Level" + level);
+        host.Do("wait 0.1");
+    }
+
     protected static T Get<T>(string name) where T : Component => Host.Find(name).GetComponent<T>();
 
     protected static string TextureOf(string name) => Get<GUITexture>(name).texture?.name;
