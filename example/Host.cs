@@ -29,7 +29,7 @@ public class Host {
 
     public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException("no object " + name);
 
-    // Runs one command and the frames it takes; returns what it prints.
+    // Runs one command and the frames it takes (one, unless it says otherwise); returns what it prints.
     public string Do(string line) {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float Number(int i) => w.Length > i ? float.Parse(w[i], CultureInfo.InvariantCulture) : 0;
@@ -37,9 +37,10 @@ public class Host {
             case null: return "";
             case "press":
                 Vector2 center = Find(w[1]).GetComponent<GUITexture>().pixelInset.center;
-                return Point(new Vector2(center.x + Number(2), center.y + Number(3)), TouchPhase.Began);
-            case "move": return Point(new Vector2(pointer.x + Number(1), pointer.y + Number(2)), TouchPhase.Moved);
-            case "release": return Point(pointer, TouchPhase.Ended);
+                Point(new Vector2(center.x + Number(2), center.y + Number(3)), TouchPhase.Began);
+                break;
+            case "move": Point(new Vector2(pointer.x + Number(1), pointer.y + Number(2)), TouchPhase.Moved); break;
+            case "release": Point(pointer, TouchPhase.Ended); break;
             case "click": Do("press " + w[1]); return Do("release");
             case "key":
                 KeyCode key = Enum.Parse<KeyCode>(w[1]);
@@ -64,11 +65,9 @@ public class Host {
         return "";
     }
 
-    string Point(Vector2 position, TouchPhase phase) {
+    void Point(Vector2 position, TouchPhase phase) {
         pointer = position;
         Input.Pointer(position, phase);
-        Engine.Frame();
-        return "";
     }
 
     static void Wait(float seconds) {
