@@ -33,6 +33,7 @@ public class Host {
     public string Do(string line) {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float Number(int i) => w.Length > i ? float.Parse(w[i], CultureInfo.InvariantCulture) : 0;
+        Collider Other() => Find(w[1]).GetComponent<Collider>();
         switch (w.FirstOrDefault()) {
             case null: return "";
             case "press":
@@ -56,9 +57,9 @@ public class Host {
                 camion.GetComponent<Rigidbody>().velocity = camion.transform.forward * Number(1);
                 foreach (WheelCollider wheel in camion.GetComponentsInChildren(typeof(WheelCollider))) wheel.rpm = Number(2);
                 break;
-            case "enter": Engine.Contact(Find("Camion"), Find(w[1]).GetComponent<Collider>(), true); break;
-            case "leave": Engine.Contact(Find("Camion"), Find(w[1]).GetComponent<Collider>(), false); break;
-            case "hit": Engine.Collide(Find("Camion"), Find(w[1]).GetComponent<Collider>()); break;
+            case "enter": Engine.Contact(Find("Camion"), Other(), true); break;
+            case "leave": Engine.Contact(Find("Camion"), Other(), false); break;
+            case "hit": Engine.Collide(Find("Camion"), Other()); break;
             default: return "unknown command: " + line + "\n";
         }
         Engine.Frame();

@@ -151,7 +151,6 @@ public class Component : Object {
     public Rigidbody rigidbody => gameObject.GetComponent<Rigidbody>();
     public AudioSource audio => gameObject.GetComponent<AudioSource>();
     public Collider collider => gameObject.GetComponent<Collider>();
-    public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 }
 
 public class Behaviour : Component { public bool enabled = true; }
