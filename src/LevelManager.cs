@@ -45,19 +45,23 @@ public class LevelManager : MonoBehaviour {
         // finishing at 15 left earns 2.
         if (time >= timeFor3Stars){
             // Stars are saved and updated in memory, so the menu shows them without reloading
-            // prefs.
+            // prefs; a slower win keeps the best stars already earned.
             PlayerPrefs.SetString(levelEnded + "*", "3");
             GameManager.levelStars[levelActual-1] = "3";
             starsResult.texture = Resources.Load("Stars_3") as Texture;
             resultLabel.text = "Excellent!";
         } else if (time >= timeFor2Stars) {
-            PlayerPrefs.SetString(levelEnded + "*", "2");
-            GameManager.levelStars[levelActual-1] = "2";
+            if (int.Parse(GameManager.levelStars[levelActual-1]) < 2) {
+                PlayerPrefs.SetString(levelEnded + "*", "2");
+                GameManager.levelStars[levelActual-1] = "2";
+            }
             starsResult.texture = Resources.Load("Stars_2") as Texture;
             resultLabel.text = "Good job!";
         } else {
-            PlayerPrefs.SetString(levelEnded + "*", "1");
-            GameManager.levelStars[levelActual-1] = "1";
+            if (int.Parse(GameManager.levelStars[levelActual-1]) < 1) {
+                PlayerPrefs.SetString(levelEnded + "*", "1");
+                GameManager.levelStars[levelActual-1] = "1";
+            }
             starsResult.texture = Resources.Load("Stars_1") as Texture;
             resultLabel.text = "Could be better...";
         }

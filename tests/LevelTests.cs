@@ -89,6 +89,18 @@ public class LevelTests : GameTest {
     }
 
     [Fact]
+    public void ASlowerReplayKeepsTheBestStars() {
+        Play(1);
+        host.Do("enter WinPoint");
+        host.Do("click Repetir");
+        host.Do("wait 22");
+        host.Do("enter WinPoint");
+        Assert.Equal("Stars_1", TextureOf("starsResult"));
+        Assert.Equal("3", GameManager.levelStars[0]);
+        Assert.Equal("3", PlayerPrefs.GetString("1*", "0"));
+    }
+
+    [Fact]
     public void TheLastLevelUnlocksNothingAndHidesTheNextButton() {
         Play(15);
         host.Do("enter WinPoint");
