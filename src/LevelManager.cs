@@ -40,26 +40,25 @@ public class LevelManager : MonoBehaviour {
         int levelActual = int.Parse(LevelId(Application.loadedLevelName));
         nextLevel = levelActual + 1;
         gameEnded = true;
-        int levelEnded = levelActual;
         // Stars depend on seconds left, e.g. with 30 to start, 3 stars for 20 and 2 stars for 10,
         // finishing at 15 left earns 2.
         if (time >= timeFor3Stars){
             // Stars are saved and updated in memory, so the menu shows them without reloading
             // prefs; a slower win keeps the best stars already earned.
-            PlayerPrefs.SetString(levelEnded + "*", "3");
+            PlayerPrefs.SetString(levelActual + "*", "3");
             GameManager.levelStars[levelActual-1] = "3";
             starsResult.texture = Resources.Load("Stars_3") as Texture;
             resultLabel.text = "Excellent!";
         } else if (time >= timeFor2Stars) {
             if (int.Parse(GameManager.levelStars[levelActual-1]) < 2) {
-                PlayerPrefs.SetString(levelEnded + "*", "2");
+                PlayerPrefs.SetString(levelActual + "*", "2");
                 GameManager.levelStars[levelActual-1] = "2";
             }
             starsResult.texture = Resources.Load("Stars_2") as Texture;
             resultLabel.text = "Good job!";
         } else {
             if (int.Parse(GameManager.levelStars[levelActual-1]) < 1) {
-                PlayerPrefs.SetString(levelEnded + "*", "1");
+                PlayerPrefs.SetString(levelActual + "*", "1");
                 GameManager.levelStars[levelActual-1] = "1";
             }
             starsResult.texture = Resources.Load("Stars_1") as Texture;
@@ -73,8 +72,7 @@ public class LevelManager : MonoBehaviour {
             // Unlocks the next level both in memory and on disk, under the same key GameManager
             // reads at startup.
             GameManager.levels[nextLevel-1] = "unlocked";
-            int level = nextLevel;
-            PlayerPrefs.SetString(level + "", "unlocked");
+            PlayerPrefs.SetString(nextLevel + "", "unlocked");
             Lumos.Event("Leadbolts showed.");
             PlayerPrefs.SetInt("deger", 1);
         }
@@ -113,7 +111,7 @@ public class LevelManager : MonoBehaviour {
 		// Counting down in whole seconds means time equals the seconds left, which is what Win
 		// grades on.
 		time -=1;
-		TimerLabel.text = (time.ToString());
+		TimerLabel.text = time.ToString();
 
         // Stops the clock before GameOver so the timeout fires only once.
         if (time <= 0) {
@@ -132,7 +130,7 @@ public class LevelManager : MonoBehaviour {
 
     public string LevelId(string name){
         // Splits on the underscore; a name without one throws when reading the second piece.
-        string[] pieces = name.Split("_"[0]);
+        string[] pieces = name.Split('_');
         return pieces[1];
     }
 }
