@@ -14,14 +14,13 @@ public class BotonEngancharDesenganchar : MonoBehaviour{
     }
 
     public void Update(){
-        // Compared against the trailer flag, so a tap detaches when hooked and attaches otherwise.
-        bool trailerOn = true;
+        // A tap detaches when hooked and attaches otherwise.
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android){
             foreach (Touch touch in Input.touches){
                 // Only the Began phase counts, so a held finger toggles once instead of every
                 // frame.
                 if (guiTexture.HitTest(touch.position) && touch.phase == TouchPhase.Began){
-                    if(engancheAcopladoScript.enganchado == trailerOn){
+                    if(engancheAcopladoScript.enganchado){
                         truckScript.AttachedTrailer = false;
                         engancheAcopladoScript.Desenganchar();
                         NearCamera();
@@ -36,7 +35,7 @@ public class BotonEngancharDesenganchar : MonoBehaviour{
             }
         } else {
             if (Input.GetMouseButtonDown(0) && guiTexture.HitTest(Input.mousePosition)){
-                if(engancheAcopladoScript.enganchado == trailerOn){
+                if(engancheAcopladoScript.enganchado){
                     truckScript.AttachedTrailer = false;
                     engancheAcopladoScript.Desenganchar();
                     NearCamera();
